@@ -4,7 +4,7 @@ namespace OptionChartCustomTools
     /// Process-wide settings shared by every remote model request. Changes take effect on the next
     /// call.
     /// </summary>
-    static class Connection
+    public static class Connection
     {
         static string _ip = "10.72.6.137";
         static string _server = "KMServiceA2SCBB";
