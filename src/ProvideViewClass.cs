@@ -28,6 +28,7 @@ namespace OptionChartCustomTools
             ChartUserForm ff = new ChartUserForm(xml);
             ff.ShowDialog();
             _SaveStrging = ff.SaveStrging;
+            ff.Dispose();
         }
 
     }

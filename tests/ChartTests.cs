@@ -108,7 +108,9 @@ public class ChartTests
     public void DialogSavesOrGivesBackXml()
     {
         ProvideViewClass view = null;
-        Closing(() => view = new ProvideViewClass(Xml), f => f.AcceptButton.PerformClick());
+        Form shown = null;
+        Closing(() => view = new ProvideViewClass(Xml), f => (shown = f).AcceptButton.PerformClick());
+        Assert.True(shown.IsDisposed);
         Assert.Equal(Xml.Replace("<Fields/>", "<Fields />").Replace("\"/>", "\" />"),
             view.SaveStrging.Replace(Environment.NewLine, "").Replace("  ", ""));
 
