@@ -168,18 +168,14 @@ namespace OptionChartCustomTools
                 m.ID = id;
                 m.Field = new List<Fields>();
                 XElement xe = XElement.Parse(datasourcemodle);
-                var name = xe.Element("dataObject").Element("model-info").Element("title").Value;
-                m.Name = name;
+                m.Name = xe.Element("dataObject").Element("model-info").Element("title").Value;
                 var attributes = from e in xe.Element("dataObject").Element("attributions").Elements() select e;
                 foreach (XElement e in attributes)
                 {
                     var field = new Fields();
-                    var _id = e.Attribute("SXID").Value;
-                    var _name = e.Attribute("MC").Value;
-                    var _sjlx = e.Attribute("SJLX").Value;
-                    field.ID = _id;
-                    field.Name = _name;
-                    field.SJLX = _sjlx;
+                    field.ID = e.Attribute("SXID").Value;
+                    field.Name = e.Attribute("MC").Value;
+                    field.SJLX = e.Attribute("SJLX").Value;
                     m.Field.Add(field);
                 }
             }

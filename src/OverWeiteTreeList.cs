@@ -20,10 +20,8 @@ namespace OptionChartCustomTools
         {
 
             TreeListNode node = null;
-            TreeListNode treenode;
-            foreach (var item in nodes)
+            foreach (TreeListNode treenode in nodes)
             {
-                treenode = (TreeListNode)item;
                 if (treenode.Tag.ToString() == tag)
                 {
                     node = treenode;
